@@ -675,6 +675,8 @@ namespace ApplicationWpf1
                 lblB.Content = lblB.Content.ToString().Replace('秒', '分');
                 lblメール.Content = lblメール.Content.ToString().Replace('秒', '分');
             } 
+            radio分単位.IsChecked = 単位 == "分";
+            radio秒単位.IsChecked = 単位 == "秒";
             
             //起動時の確認
             chk起動時.IsChecked = Util.構成値.getBool("起動時の確認");
@@ -861,7 +863,7 @@ namespace ApplicationWpf1
             if (this.chk引き継ぐ.IsChecked != null && this.chk引き継ぐ.IsChecked.Value) //水色チェック状態の場合
             {
 
-                if (Util.構成値.変化("", 単位)){this.txtOfbtn終了.Text = 終了ボタン表示_更新付き;return;}
+                if (Util.構成値.変化("時間単位", 単位)){this.txtOfbtn終了.Text = 終了ボタン表示_更新付き;return;}
                 //起動時の確認
                 if (Util.構成値.変化("起動時の確認", this.chk起動時.IsChecked.ToString())){this.txtOfbtn終了.Text = 終了ボタン表示_更新付き;return;}
 
