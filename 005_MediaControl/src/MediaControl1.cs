@@ -23,7 +23,7 @@ namespace MediaControl {
             if ((bool)beep && beep != null) {
                 soundCount++;
                 thread = new System.Threading.Thread(beep_thread);
-                noteTable = beepMerody.Split(',');
+                noteTable = beepMerody.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                 thread.Name = "beepThread";
                 thread.Start();
             }
