@@ -56,5 +56,16 @@ namespace Tests
             Assert.Contains("ビープ終了", log);
             Assert.Equal(1, runs);
         }
+
+        // An entry with no number or no length is played as the beep editor sets such a row
+        // (37 Hz, 1 ms), and the beep still ends.
+        [Fact]
+        public void malformedBeepEntriesStillEndTheBeep()
+        {
+            int runs;
+            string log = playAndWaitForExit(true, "440/50,abc,880,x/y", false, "", out runs);
+            Assert.Contains("ビープ終了", log);
+            Assert.Equal(1, runs);
+        }
     }
 }

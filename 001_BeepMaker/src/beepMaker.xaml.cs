@@ -18,7 +18,7 @@ namespace BeepMaker {
 		private string[] notes;
 		private static beepMaker beepWin;
 		/// <summary>
-		/// All callers share one window until it is closed by OK or Cancel.
+		/// All callers share one window until it is closed.
 		/// </summary>
 		public static beepMaker createBeepMaker(){
 			if(beepWin == null){
@@ -32,9 +32,7 @@ namespace BeepMaker {
 		}
 		
 		public void setTopMode(bool onOff){
-			if(onOff){
-				this.Topmost = true;
-			}
+			this.Topmost = onOff;
 		}
 		
 		StackPanel saveCurrentStack;
@@ -62,6 +60,7 @@ namespace BeepMaker {
 			int yyy = 0;
 			//行追加
 			saveColur = null;
+			saveCurrentStack = null;
 			for( ; yyy < notes.Length; yyy++){
 				StackPanel s1 = new StackPanel();
 				s1.Orientation = Orientation.Horizontal;
@@ -158,6 +157,13 @@ namespace BeepMaker {
 			// next createBeepMaker builds a new one.
 			beepWin = null;
 			this.Close();
+		}
+		// The title-bar close button clears the shared instance too.
+		protected override void OnClosed(EventArgs e){
+			base.OnClosed(e);
+			if(beepWin == this){
+				beepWin = null;
+			}
 		}
 		//OKボタン
 		void button4_Click(object sender, RoutedEventArgs e){

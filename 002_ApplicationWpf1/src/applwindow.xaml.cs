@@ -291,6 +291,7 @@ namespace ApplicationWpf1
                                             mail1.body =開始時刻.ToString("HH:mm:ss") + "～" + 終了時刻.ToString("HH:mm:ss") +
                                                     "\r\n username " + Environment.UserName.ToUpper() + "\r\n  computername " + Environment.MachineName.ToUpper();
                                             result = mail1.send();       
+                                            mail1.Dispose();
 					
                                             if (result == "")
 						                    {
@@ -372,6 +373,10 @@ namespace ApplicationWpf1
         }
       private void btnReset_Click(object sender, RoutedEventArgs e)
       { 
+          //入力チェック待ちで空欄のお昼時間を読まないよう、先にチェックを済ませる
+          if (t != null && t.IsEnabled) numChk(t, EventArgs.Empty);
+          //到達時に0.5秒にした間隔を戻す
+          if (timer1 != null) timer1.Interval = System.TimeSpan.FromSeconds(1.0);
 
           this.angleOfresetButton.Angle = 0;
           this.angleOfPauseButton.Angle = 0;
@@ -467,6 +472,8 @@ namespace ApplicationWpf1
 
         private void startMainTimerAndPop()
         { 
+            //スリープ復帰で再び呼ばれた時は前のタイマーを止めてから作り直す
+            if (this.timer1 != null) this.timer1.Stop();
             this.timer1 = new System.Windows.Threading.DispatcherTimer();
             this.timer1.Tick += new System.EventHandler(this.timer1_Tick);
             this.timer1.Interval = System.TimeSpan.FromSeconds(1.0);
@@ -804,7 +811,7 @@ namespace ApplicationWpf1
             //復帰する時間
             Util.構成値.setString("復帰する時間",this.txt復帰時間.Text);
             //スリープに必要な秒数はと
-            Util.構成値.setInt("スリープに要する秒数",sleepAndResumeTime);
+            Util.構成値.setInt(Util.osVersion.getOsVersion().Substring(0, 2) == "XP" ? "スリープに要する秒数" : "ハイブリッドスリープに要する秒数", sleepAndResumeTime);
            
             //※Beep音なら
                 Util.構成値.setBool("beep音",this.chkBeep.IsChecked);
@@ -1241,6 +1248,7 @@ namespace ApplicationWpf1
 
         private void btnReset_MouseEnter(object sender, MouseEventArgs e)
         {
+            if (t != null && t.IsEnabled) numChk(t, EventArgs.Empty);
             this.tip到達時刻.Text = DateTime.Now.AddSeconds(お昼秒数).
                 ToString("リセットした場合の現在を開始時刻とした場合の到達時刻 HH:mm:ss");
         }
@@ -1356,6 +1364,7 @@ namespace ApplicationWpf1
 
             popGrid.Focusable = true; 
 
+            if (popStartTimer != null) popStartTimer.Stop();
             popStartTimer = new DispatcherTimer();
             popStartTimer.Tick += new EventHandler(delegate(object p1, EventArgs p2)
             {

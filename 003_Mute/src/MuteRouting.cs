@@ -49,11 +49,7 @@ namespace Mute
                 }
                 else
                 {
-                    MMDeviceEnumerator deviceEnumerator = new MMDeviceEnumerator();
-                    // The default endpoint is looked up again, so this mutes whichever device is
-                    // the default now.
-                    device = deviceEnumerator.GetDefaultAudioEndpoint(EDataFlow.eRender, ERole.eMultimedia);
-
+                    // Mutes the device that muteOff unmuted, even if another one is the default now.
                     device.AudioEndpointVolume.Mute = true;
                     muteOffed = false;
                 }

@@ -86,6 +86,10 @@ namespace MusicCompose {
 
         protected override void OnClosed(EventArgs e) {
             base.OnClosed(e);
+            // However the window closes (Done, Cancel or the title bar), a melody still playing is
+            // stopped and audio unmuted for it is muted again.
+            _player.Stop();
+            Mute.MuteRouting.muteOn();
             // Clears the shared instance on any close, including the title bar, so the next
             // createMusicComposer builds a new window instead of returning a closed one.
             if (composerWin == this) {

@@ -31,11 +31,12 @@ namespace MediaControl {
                 allready = false;
                 soundCount++;
                 if (muteoff) Mute.MuteRouting.muteOff(); // ミュートループをオフにする。
-                if (player == null) player = new MidiStringPlayer();
-                // The player is reused across calls and the handlers are attached again on every
-                // call, so after several plays one event reaches each handler several times.
-                player.Ended += OnMidiStringPlayerEnded;
-                player.Failed += OnMidiStringPlayerFailed;
+                // The player is reused across calls, so its handlers are attached once, when it is made.
+                if (player == null) {
+                    player = new MidiStringPlayer();
+                    player.Ended += OnMidiStringPlayerEnded;
+                    player.Failed += OnMidiStringPlayerFailed;
+                }
                 player.MidiString = syntheMerody;
                 player.Play();
             }
@@ -46,7 +47,7 @@ namespace MediaControl {
             // each time a synthesizer melody starts.
             if (!allready) {
                 Mute.MuteRouting.muteOn();
-                soundCount--;
+                Interlocked.Decrement(ref soundCount);
                 log.WriteLine("シンセ終了");
                 endOfSound();
                 allready = true;
@@ -55,7 +56,7 @@ namespace MediaControl {
         private static void OnMidiStringPlayerFailed(object sender, MidiStringPlayerFailedEventArgs args) {
             log.WriteLine(args.Error + " in synthe token at char offset " + args.Index);
             Mute.MuteRouting.muteOn();
-            soundCount--;
+            Interlocked.Decrement(ref soundCount);
             log.WriteLine("シンセエラー終了");
             endOfSound();
         }
@@ -74,13 +75,14 @@ namespace MediaControl {
 
         private static void beep_thread(){
             {
-                // Each entry is "tone/length", for example "440/200" gives 440 Hz for 200 ms. A
-                // malformed entry throws and ends the thread before the count is decremented.
+                // Each entry is "tone/length", for example "440/200" gives 440 Hz for 200 ms. A part
+                // that is missing or not a number reads as 0, so it is clamped below to 37 Hz or 1 ms
+                // as the beep editor sets such a row.
                 for (int i = 0; i < noteTable.Length; i++) {
                     String str = noteTable[i];
                     note1 = str.Split('/');
-                    int note1tone = int.Parse(note1[0]);
-                    int note1length = int.Parse(note1[1]);
+                    int.TryParse(note1[0], out int note1tone);
+                    int.TryParse(note1.Length > 1 ? note1[1] : "", out int note1length);
                     // Clamps the tone to 37..20000 and the length to 1..30000 before the call to
                     // Console.Beep.
                     if (note1tone < 37)note1tone = 37;
@@ -90,9 +92,9 @@ namespace MediaControl {
                     Console.Beep(note1tone, note1length);
                 }
             }
-            // Runs on the beep thread, so this decrement and the one in the synthesizer handlers
-            // can race; soundCount reaching zero is what triggers the exit routine.
-            soundCount--;
+            // Runs on the beep thread beside the synthesizer handlers, so the count is decremented
+            // atomically; soundCount reaching zero is what triggers the exit routine.
+            Interlocked.Decrement(ref soundCount);
             log.WriteLine("ビープ終了");
             endOfSound();
         }

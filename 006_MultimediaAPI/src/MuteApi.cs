@@ -48,31 +48,31 @@ namespace MultimediaAPI {
 		private const int MIXERCONTROL_CONTROLTYPE_MUTE = (MIXERCONTROL_CONTROLTYPE_BOOLEAN + 2);
 
 		[DllImport("winmm.dll", CharSet = CharSet.Ansi)]
-		private static extern int mixerClose(int hmx);
+		private static extern int mixerClose(IntPtr hmx);
 
 		[DllImport("winmm.dll", CharSet = CharSet.Ansi)]
-		private static extern int mixerGetControlDetailsA(int hmxobj, ref MIXERCONTROLDETAILS pmxcd, int fdwDetails);
+		private static extern int mixerGetControlDetailsA(IntPtr hmxobj, ref MIXERCONTROLDETAILS pmxcd, int fdwDetails);
 
 		[DllImport("winmm.dll", CharSet = CharSet.Ansi)]
-		private static extern int mixerGetID(int hmxobj, int pumxID, int fdwId);
+		private static extern int mixerGetID(IntPtr hmxobj, out int pumxID, int fdwId);
 
 		[DllImport("winmm.dll", CharSet = CharSet.Ansi)]
-		private static extern int mixerGetLineControlsA(int hmxobj, ref MIXERLINECONTROLS pmxlc, int fdwControls);
+		private static extern int mixerGetLineControlsA(IntPtr hmxobj, ref MIXERLINECONTROLS pmxlc, int fdwControls);
 
 		[DllImport("winmm.dll", CharSet = CharSet.Ansi)]
-		private static extern int mixerGetLineInfoA(int hmxobj, ref MIXERLINE pmxl, int fdwInfo);
+		private static extern int mixerGetLineInfoA(IntPtr hmxobj, ref MIXERLINE pmxl, int fdwInfo);
 
 		[DllImport("winmm.dll", CharSet = CharSet.Ansi)]
 		private static extern int mixerGetNumDevs();
 
 		[DllImport("winmm.dll", CharSet = CharSet.Ansi)]
-		private static extern int mixerMessage(int hmx, int uMsg, int dwParam1, int dwParam2);
+		private static extern int mixerMessage(IntPtr hmx, int uMsg, IntPtr dwParam1, IntPtr dwParam2);
 
 		[DllImport("winmm.dll", CharSet = CharSet.Ansi)]
-		private static extern int mixerOpen(out int phmx, int uMxId, int dwCallback, int dwInstance, int fdwOpen);
+		private static extern int mixerOpen(out IntPtr phmx, int uMxId, IntPtr dwCallback, IntPtr dwInstance, int fdwOpen);
 
 		[DllImport("winmm.dll", CharSet = CharSet.Ansi)]
-		private static extern int mixerSetControlDetails(int hmxobj, ref MIXERCONTROLDETAILS pmxcd, int fdwDetails);
+		private static extern int mixerSetControlDetails(IntPtr hmxobj, ref MIXERCONTROLDETAILS pmxcd, int fdwDetails);
 
 		// mmsystem.h
 		[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
@@ -99,7 +99,7 @@ namespace MultimediaAPI {
 			internal int cbStruct;
 			internal int dwControlID;
 			internal int cChannels;
-			internal int item;
+			internal IntPtr item;
 			internal int cbDetails;
 			internal IntPtr paDetails;
 		}
@@ -117,7 +117,7 @@ namespace MultimediaAPI {
 			internal int dwSource;
 			internal int dwLineID;
 			internal int fdwLine;
-			internal int dwUser;
+			internal IntPtr dwUser;
 			internal int dwComponentType;
 			internal int cChannels;
 			internal int cConnections;
@@ -150,13 +150,13 @@ namespace MultimediaAPI {
 		/// Finds the line of componentType and its control of ctrlType, then reads the control's
 		/// current value. Returns true only when both the line and the control were found.
 		/// </summary>
-		private static bool getMuteControl(int hmixer, int componentType, int ctrlType, out MIXERCONTROL mxc, out int vCurrentMute) {
+		private static bool getMuteControl(IntPtr hmixer, int componentType, int ctrlType, out MIXERCONTROL mxc, out int vCurrentMute) {
 			MIXERLINECONTROLS mxlc = new MIXERLINECONTROLS();
 			MIXERLINE mxl = new MIXERLINE();
 			MIXERCONTROLDETAILS mxcd = new MIXERCONTROLDETAILS();
 			MIXERCONTROLDETAILS_BOOLEAN val_volume = new MIXERCONTROLDETAILS_BOOLEAN();
 			mxc = new MIXERCONTROL();
-			// Stays -1 when no speaker line is found, which getMute reads as not muted.
+			// Stays -1 when no speaker mute control is found or read, which getMute reads as not muted.
 			vCurrentMute = -1;
 			bool ret;
 			// Get destination line for PCM out.
@@ -201,12 +201,13 @@ namespace MultimediaAPI {
 				// One channel means the value is treated as uniform across all channels; item 0
 				// because a mute switch has no multiple items.
 				mxcd.cChannels = 1;
-				mxcd.item = 0;
+				mxcd.item = IntPtr.Zero;
 				mxcd.cbDetails = cbDetailsSize;
 				mmr = mixerGetControlDetailsA(hmixer, ref mxcd, MIXER_GETCONTROLDETAILSF_VALUE);
 				val_volume = (MIXERCONTROLDETAILS_BOOLEAN)Marshal.PtrToStructure(mxcd.paDetails, typeof(MIXERCONTROLDETAILS_BOOLEAN));
 				Marshal.FreeCoTaskMem(mxcd.paDetails);
-				vCurrentMute = val_volume.dwValue;
+				// The value counts only when the control was found and its details were read.
+				if (ret && mmr == MMSYSERR_NOERROR) vCurrentMute = val_volume.dwValue;
 				
 				return ret;
 			}
@@ -220,7 +221,7 @@ namespace MultimediaAPI {
 		/// Writes muteValue to the control as one uniform channel; returns true only when the mixer
 		/// reports no error.
 		/// </summary>
-		private static bool setMuteControl(int hmixer, MIXERCONTROL mxc, int muteValue)
+		private static bool setMuteControl(IntPtr hmixer, MIXERCONTROL mxc, int muteValue)
 		{
 			// Shadows the class constant of the same name with the same value 0.
 			const int MIXER_SETCONTROLDETAILSF_VALUE = 0x00000000;
@@ -228,7 +229,7 @@ namespace MultimediaAPI {
 			int mmr;
 			MIXERCONTROLDETAILS mxcd = new MIXERCONTROLDETAILS();
 			MIXERCONTROLDETAILS_BOOLEAN val_volume = new MIXERCONTROLDETAILS_BOOLEAN();
-			mxcd.item = 0;
+			mxcd.item = IntPtr.Zero;
 			mxcd.dwControlID = mxc.dwControlID;
 			mxcd.cbStruct = Marshal.SizeOf(mxcd);
 			mxcd.cbDetails = Marshal.SizeOf(val_volume);
@@ -256,12 +257,12 @@ namespace MultimediaAPI {
 		/// muted.
 		/// </summary>
 		public static bool getMute() {
-			int mixer;
+			IntPtr mixer;
 			int mute;
 			int ctrlType = MIXERCONTROL_CONTROLTYPE_MUTE;
 			MIXERCONTROL mxc = new MIXERCONTROL();
 			// Opens mixer device 0, the first one, with no callback and no flags.
-			mixerOpen(out mixer, 0, 0, 0, 0);
+			mixerOpen(out mixer, 0, IntPtr.Zero, IntPtr.Zero, 0);
 			getMuteControl(mixer, MIXERLINE_COMPONENTTYPE_DST_SPEAKERS, ctrlType, out mxc, out mute);
 			mixerClose(mixer);
 			if(mute != 1) {
@@ -275,16 +276,17 @@ namespace MultimediaAPI {
 		/// </summary>
 		public static void setMute(bool soundOff)
 		{
-			int mixer;
+			IntPtr mixer;
 			int mute;
 			int ctrlType = MIXERCONTROL_CONTROLTYPE_MUTE;
 			int muteVal;
 			MIXERCONTROL mxc = new MIXERCONTROL();
-			mixerOpen(out mixer, 0, 0, 0, 0);
-			getMuteControl(mixer, MIXERLINE_COMPONENTTYPE_DST_SPEAKERS, ctrlType, out mxc, out mute);
+			mixerOpen(out mixer, 0, IntPtr.Zero, IntPtr.Zero, 0);
+			bool found = getMuteControl(mixer, MIXERLINE_COMPONENTTYPE_DST_SPEAKERS, ctrlType, out mxc, out mute);
 			// The mute switch takes 1 for muted and 0 for sound on.
 			muteVal = (soundOff == true) ? 1 : 0; 
-			setMuteControl(mixer, mxc, muteVal);
+			// Without a speaker mute control there is nothing to write to.
+			if (found) setMuteControl(mixer, mxc, muteVal);
 			mixerClose(mixer);
 		}
 	}
