@@ -155,6 +155,8 @@ namespace ApplicationWpf1
         {
                 get
                 {
+                        //空なら０秒前（お昼終了時に連絡する）
+                        if (this.txt終了前連絡からお昼終了までの時間.Text == "") return 0;
                         return 単位 == "秒"
                         //秒の読み込み
                         ? int.Parse(this.txt終了前連絡からお昼終了までの時間.Text)
@@ -1132,7 +1134,8 @@ namespace ApplicationWpf1
 
             this.txtお昼時間.Text = (int.Parse(txtお昼時間.Text) / 60 == 0 ? 1 : int.Parse(txtお昼時間.Text) / 60).ToString();
             this.txt復帰時間.Text = (int.Parse(txt復帰時間.Text) / 60).ToString();
-            this.txt終了前連絡からお昼終了までの時間.Text = (int.Parse(txt終了前連絡からお昼終了までの時間.Text) / 60).ToString();
+            if (txt終了前連絡からお昼終了までの時間.Text != "")
+                this.txt終了前連絡からお昼終了までの時間.Text = (int.Parse(txt終了前連絡からお昼終了までの時間.Text) / 60).ToString();
 
 
         }
@@ -1147,7 +1150,8 @@ namespace ApplicationWpf1
 
             this.txtお昼時間.Text = (int.Parse(txtお昼時間.Text) * 60).ToString();
             this.txt復帰時間.Text = (int.Parse(txt復帰時間.Text) * 60).ToString();
-            this.txt終了前連絡からお昼終了までの時間.Text = (int.Parse(txt終了前連絡からお昼終了までの時間.Text) * 60).ToString();
+            if (txt終了前連絡からお昼終了までの時間.Text != "")
+                this.txt終了前連絡からお昼終了までの時間.Text = (int.Parse(txt終了前連絡からお昼終了までの時間.Text) * 60).ToString();
         }
         private void MainWindow_PreviewKeyDown(object sender, KeyEventArgs e)
         {
