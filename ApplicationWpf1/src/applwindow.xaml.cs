@@ -25,8 +25,8 @@ namespace ApplicationWpf1
     /// </summary>
     public partial class Window1 : Window
     {
-        private delegate void delegateX();
-        private delegate void methodType1(String msg, DateTime t);
+        private delegate void Dele発音後program終了();
+        private delegate void Dele復帰通知(String msg, DateTime t);
 
         #region "定数関連"
 
@@ -74,7 +74,7 @@ namespace ApplicationWpf1
         private sleepWindow sleepWindow;
         private System.Windows.Threading.DispatcherTimer timer1;
         private Boolean first_times;
-        private Boolean chechThreadOn = false;
+        private Boolean checkthreadOn = false;
         private long totalSec; 
         private RoutedEventArgs dummyRoutedEvent; 
         private DispatcherTimer t;
@@ -83,7 +83,6 @@ namespace ApplicationWpf1
         private Boolean whenPropertyLoad;
         private int timingCount;
         private System.Windows.Threading.DispatcherTimer t2;
-        private bool isRunningCheckThread2On = false;
         private Boolean checkthreadOn2 = false;
         private string 単位;
         private Boolean checkthreadOn3 = false;
@@ -171,7 +170,7 @@ namespace ApplicationWpf1
         private void timer1_Tick(object sender, EventArgs e)
         {  
                 timingCount++;
-                if (this.tb現状況.Text.ToString() == 仕事中文言)
+                if (this.tb現状況.Text == 仕事中文言)
                 {
                         angleOfPauseButton.Angle = angleOfPauseButton.Angle + 6;
                         //終了時刻を歩進させる
@@ -179,7 +178,7 @@ namespace ApplicationWpf1
                         連絡時刻 = 連絡時刻 + TimeSpan.FromSeconds(1);
                         this.lbl終了.Content = "終了時刻：" + 終了時刻.ToString("HH:mm:ss");
                 }
-                if (this.tb現状況.Text.ToString() != 仕事中文言)
+                if (this.tb現状況.Text != 仕事中文言)
                 { 
                     //終了時刻を過ぎていない場合の処理)
                     if (DateTime.Now < 終了時刻)
@@ -190,7 +189,7 @@ namespace ApplicationWpf1
                             //残時間一定間隔表示
                             if (timingCount % 3 == 0)
                             { 
-                                this.progressBar1.Value = ((double)(totalSec - lngSec) / (double)totalSec) * 100;
+                                this.progressBar1.Value = ((double)(totalSec - lngSec) / totalSec) * 100;
                             }
                             long lngMin = lngSec / 60;
                             long lngSec2 = lngSec % 60;
@@ -557,7 +556,7 @@ namespace ApplicationWpf1
      public void 復帰通知invoke(String msg,DateTime t)
      {
             _log.WriteLine("復帰通知invokeする"); 
-            this.Dispatcher.Invoke(new methodType1(復帰通知), msg, t);
+            this.Dispatcher.Invoke(new Dele復帰通知(復帰通知), msg, t);
      }
      public void 復帰通知(string msg, DateTime t)
         { 
@@ -638,7 +637,7 @@ namespace ApplicationWpf1
             }
       
             //invokeを再呼び出し
-            this.Dispatcher.Invoke(new delegateX(this.発音後program終了));
+            this.Dispatcher.Invoke(new Dele発音後program終了(this.発音後program終了));
         }
 
       private void btn終了_Click(object sender, RoutedEventArgs e)
@@ -660,7 +659,7 @@ namespace ApplicationWpf1
  
         private void btnポーズ_Click(object sender, RoutedEventArgs e)
         {
-            if(this.txtOfbtnポーズ.Text.ToString()==ちょっと仕事文言)
+            if(this.txtOfbtnポーズ.Text==ちょっと仕事文言)
             { 
                 angleOfresetButton.Angle = 0;
                 this.tb現状況.Text =仕事中文言;
@@ -972,12 +971,12 @@ namespace ApplicationWpf1
         {
                 if (whenPropertyLoad == true) return;
                 //ここでタイマーが起動してない場合はタイマーを初期化し、 
-                if (chechThreadOn == false)
+                if (checkthreadOn == false)
                 {
                         keyinWait = new TimeSpan(0, 0, 0, 0, 2000);
                         t = new System.Windows.Threading.DispatcherTimer();
                         t.Tick += new System.EventHandler(this.numChk);
-                        chechThreadOn = true;
+                        checkthreadOn = true;
                 }
                 t.Interval = keyinWait;
                 //起動していなければスタート
@@ -1095,12 +1094,12 @@ namespace ApplicationWpf1
         private void txt復帰時間_TextChanged(object sender, TextChangedEventArgs e)
         {
             if (whenPropertyLoad == true) return;
-            if (!isRunningCheckThread2On)
+            if (!checkthreadOn2)
             {
                 keyinWait = new TimeSpan(0, 0, 0, 0, 2000);
                 t2 = new System.Windows.Threading.DispatcherTimer();
                 t2.Tick += new System.EventHandler(this.numCheck2);
-                isRunningCheckThread2On = true;
+                checkthreadOn2 = true;
             }
             t2.Interval = keyinWait;
             if (t2.IsEnabled == false) t2.Start(); 
@@ -1217,10 +1216,10 @@ namespace ApplicationWpf1
                 composerWin.Activate();
                 composerWin.setBeep(this.muteOff,this.syntheメロディ, this.editCompletedMethod);   
         }
-        private void editCompletedMethod(Boolean p1,StringBuilder p2)
+        private void editCompletedMethod(Boolean muteOff,StringBuilder noteString)
         {
-            muteOff = p1;
-            syntheメロディ=p2;
+            this.muteOff = muteOff;
+            syntheメロディ=noteString;
 
         }
 
@@ -1327,7 +1326,7 @@ namespace ApplicationWpf1
         {
             if (!checkthreadOn4)
             {
-                keyinWait4 = System.TimeSpan.FromMilliseconds((double)14000);
+                keyinWait4 = System.TimeSpan.FromMilliseconds(14000);
                 t4 = new System.Windows.Threading.DispatcherTimer();
                 t4.Tick +=
                     new System.EventHandler((sender, e) =>
@@ -1370,7 +1369,7 @@ namespace ApplicationWpf1
 
             if (popStartTimer != null) popStartTimer.Stop();
             popStartTimer = new DispatcherTimer();
-            popStartTimer.Tick += new EventHandler(delegate(object p1, EventArgs p2)
+            popStartTimer.Tick += new EventHandler(delegate(object sender, EventArgs e)
             {
                 if (!this.IsMouseOver)
                 {
