@@ -7,17 +7,17 @@ using Petzold.Midi;
 using Util;
 
 namespace MusicCompose {
-    public delegate void dgEditCompletedDeligate(bool p1, StringBuilder p2);
+    public delegate void dgEditCompletedDeligate(bool muteOff, StringBuilder noteString);
     public partial class MusicComposer : Window {
         private Log log;
         private MidiStringPlayer _player;
         private StringBuilder _notestring;
         private bool _muteOff;
-        private dgEditCompletedDeligate _editCompletedDelicate;
+        private dgEditCompletedDeligate _editCompletedDeligate;
         private static MusicComposer composerWin;
-        private MusicComposer(Log p) {
+        private MusicComposer(Log log) {
 			InitializeComponent();
-			log = p;
+			this.log = log;
             _player = new MidiStringPlayer();
             _player.Ended += OnMidiStringPlayerEnded;
             _player.Failed += OnMidiStringPlayerFailed;
@@ -27,9 +27,9 @@ namespace MusicCompose {
         /// Reuses the one open window while composerWin is set; the Log passed on later calls is
         /// ignored until that window is closed.
         /// </summary>
-        public static MusicComposer createMusicComposer(Log p) {
+        public static MusicComposer createMusicComposer(Log log) {
             if (composerWin == null) {
-                composerWin = new MusicComposer(p);
+                composerWin = new MusicComposer(log);
             }
             return composerWin;
         }
@@ -40,7 +40,7 @@ namespace MusicCompose {
             muteOnOff.IsChecked = _muteOff;
             _notestring = noteString;
             txtbox.Text = _notestring.ToString();
-            _editCompletedDelicate = editCompletedDeligate;
+            _editCompletedDeligate = editCompletedDeligate;
         }
 
         void OnTextBoxTextChanged(object sender, TextChangedEventArgs args) {
@@ -73,7 +73,7 @@ namespace MusicCompose {
             _notestring.Append(txtbox.Text);
             // The cast assumes the check box is never in the indeterminate (null) state.
             _muteOff = (bool)muteOnOff.IsChecked;
-            _editCompletedDelicate(_muteOff, _notestring);
+            _editCompletedDeligate(_muteOff, _notestring);
             composerWin = null;
             this.Close();
         }
