@@ -57,18 +57,18 @@ namespace BeepMaker {
 			for(int i = this.parentPanel.Children.Count-1; i > 0; i--){
 				this.parentPanel.Children.RemoveAt(i);
 			}
-			int yyy = 0;
+			int row = 0;
 			//行追加
 			saveColur = null;
 			saveCurrentStack = null;
-			for( ; yyy < notes.Length; yyy++){
+			for( ; row < notes.Length; row++){
 				StackPanel s1 = new StackPanel();
 				s1.Orientation = Orientation.Horizontal;
 				s1.Background = Brushes.White;
 				
 				s1.Children.Add(new TextBox() { 
 				                Width = wW1, 
-				                Text = (yyy+1).ToString(), 
+				                Text = (row+1).ToString(), 
 				                Background = Brushes.Transparent, //背景色が透明         
 				                HorizontalContentAlignment = HorizontalAlignment.Center,  //横位置の指定                                   
 				                IsReadOnly = true, //読み込み専用の有効化  
@@ -77,27 +77,27 @@ namespace BeepMaker {
 
 				s1.Children.Add(new TextBox() { 
 				                Width = wW2, 
-				                Text = notes[yyy].Split('/')[0],
+				                Text = notes[row].Split('/')[0],
 				                Background = Brushes.Transparent, //背景色が透明
 				                HorizontalContentAlignment = HorizontalAlignment.Center   //横位置の指定
 				              });
 				s1.Children.Add(new TextBox() { 
 				                Width = wW3, 
-				                Text = notes[yyy].Split('/')[1],
+				                Text = notes[row].Split('/')[1],
 				                Background = Brushes.Transparent, //背景色が透明
 				                HorizontalContentAlignment = HorizontalAlignment.Center   //横位置の指定
 				              });
 				this.parentPanel.Children.Add(s1);
 				}
 			//一番最後に空行を10行追加
-				for(int xy = yyy; xy < yyy + 10; xy++){
+				for(int blankRow = row; blankRow < row + 10; blankRow++){
 					
 					StackPanel s2 = new StackPanel();
 					s2.Orientation = Orientation.Horizontal;
 					s2.Background = Brushes.White;
 					s2.Children.Add(new TextBox() {
 					                Width = wW1, 
-					                Text = (xy+1).ToString(), 
+					                Text = (blankRow+1).ToString(), 
 					                Background = Brushes.Transparent, //背景色が透明         
 					                HorizontalContentAlignment = HorizontalAlignment.Center,  //横位置の指定                                   
 					                IsReadOnly = true, //読み込み専用の有効化  
@@ -117,16 +117,16 @@ namespace BeepMaker {
 					this.parentPanel.Children.Add(s2);
 				}
 				//*****パネルの中に追加された子供要素(スタックパネル)を全部取り出しイベント追加
-				foreach(StackPanel xxx in parentPanel.Children){
-					xxx.GotFocus += row_gotFocus;
-					xxx.LostFocus += row_lostFocus;
+				foreach(StackPanel rowPanel in parentPanel.Children){
+					rowPanel.GotFocus += row_gotFocus;
+					rowPanel.LostFocus += row_lostFocus;
 				}
 				this.parentPanel.TextInput += cell_input;
 		}
 		//データ入力の時のイベント
 		void cell_input(object sender, TextCompositionEventArgs e){
 			StackPanel s1 = (e.Source as TextBox).Parent as StackPanel;
-			StackPanel xx = parentPanel.Children[parentPanel.Children.Count-1] as StackPanel;
+			StackPanel lastRow = parentPanel.Children[parentPanel.Children.Count-1] as StackPanel;
 		}
 		//行がフォーカスを得た時のイベント
 		void row_gotFocus(object sender, RoutedEventArgs e){
@@ -224,8 +224,8 @@ namespace BeepMaker {
 				if((s1.Children[1] as TextBox).Text.Trim() == "") continue;
 				string strt1 = (s1.Children[1] as TextBox).Text;
 				string strt2 = (s1.Children[2] as TextBox).Text;
-				int xx;
-				if(!int.TryParse(strt1, out xx)){
+				int parsed;
+				if(!int.TryParse(strt1, out parsed)){
 					(s1.Children[1] as TextBox).Text = "37";
 				}
 				else{
@@ -238,7 +238,7 @@ namespace BeepMaker {
 						(s1.Children[1] as TextBox).Text = "20000";
 					}
 				}	
-				if(!int.TryParse(strt2, out xx)){
+				if(!int.TryParse(strt2, out parsed)){
 					(s1.Children[2] as TextBox).Text = "1";
 				}
 				else{
