@@ -154,7 +154,7 @@ namespace MultimediaAPI {
 			MIXERLINECONTROLS mxlc = new MIXERLINECONTROLS();
 			MIXERLINE mxl = new MIXERLINE();
 			MIXERCONTROLDETAILS mxcd = new MIXERCONTROLDETAILS();
-			MIXERCONTROLDETAILS_BOOLEAN val_volume = new MIXERCONTROLDETAILS_BOOLEAN();
+			MIXERCONTROLDETAILS_BOOLEAN val_mute = new MIXERCONTROLDETAILS_BOOLEAN();
 			mxc = new MIXERCONTROL();
 			// Stays -1 when no speaker mute control is found or read, which getMute reads as not muted.
 			vCurrentMute = -1;
@@ -168,7 +168,6 @@ namespace MultimediaAPI {
 			if (mmr == MMSYSERR_NOERROR) {
 				// Found a line.  Now get its controls.
 				int cbmxctrlSize = 152;
-				int sizeOfMxc = Marshal.SizeOf(typeof(MIXERCONTROL));
 				mxlc.pamxctrl = Marshal.AllocCoTaskMem(cbmxctrlSize);
 				mxlc.cbStruct = Marshal.SizeOf(mxlc);
 				mxlc.dwLineID = mxl.dwLineID;
@@ -204,15 +203,15 @@ namespace MultimediaAPI {
 				mxcd.item = IntPtr.Zero;
 				mxcd.cbDetails = cbDetailsSize;
 				mmr = mixerGetControlDetailsA(hmixer, ref mxcd, MIXER_GETCONTROLDETAILSF_VALUE);
-				val_volume = (MIXERCONTROLDETAILS_BOOLEAN)Marshal.PtrToStructure(mxcd.paDetails, typeof(MIXERCONTROLDETAILS_BOOLEAN));
+				val_mute = (MIXERCONTROLDETAILS_BOOLEAN)Marshal.PtrToStructure(mxcd.paDetails, typeof(MIXERCONTROLDETAILS_BOOLEAN));
 				Marshal.FreeCoTaskMem(mxcd.paDetails);
 				// The value counts only when the control was found and its details were read.
-				if (ret && mmr == MMSYSERR_NOERROR) vCurrentMute = val_volume.dwValue;
+				if (ret && mmr == MMSYSERR_NOERROR) vCurrentMute = val_mute.dwValue;
 				
 				return ret;
 			}
 			else {
-				return ret = false; // No line and control found.
+				return false; // No line and control found.
 			}
 
 		}
@@ -223,22 +222,20 @@ namespace MultimediaAPI {
 		/// </summary>
 		private static bool setMuteControl(IntPtr hmixer, MIXERCONTROL mxc, int muteValue)
 		{
-			// Shadows the class constant of the same name with the same value 0.
-			const int MIXER_SETCONTROLDETAILSF_VALUE = 0x00000000;
 			bool ret;
 			int mmr;
 			MIXERCONTROLDETAILS mxcd = new MIXERCONTROLDETAILS();
-			MIXERCONTROLDETAILS_BOOLEAN val_volume = new MIXERCONTROLDETAILS_BOOLEAN();
+			MIXERCONTROLDETAILS_BOOLEAN val_mute = new MIXERCONTROLDETAILS_BOOLEAN();
 			mxcd.item = IntPtr.Zero;
 			mxcd.dwControlID = mxc.dwControlID;
 			mxcd.cbStruct = Marshal.SizeOf(mxcd);
-			mxcd.cbDetails = Marshal.SizeOf(val_volume);
+			mxcd.cbDetails = Marshal.SizeOf(val_mute);
 			mxcd.cChannels = 1;
-			val_volume.dwValue = muteValue;
+			val_mute.dwValue = muteValue;
 			mxcd.paDetails = Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof(MIXERCONTROLDETAILS_BOOLEAN)));
 			// False because the buffer was just allocated, so there is no old structure in it to
 			// release.
-			Marshal.StructureToPtr(val_volume, mxcd.paDetails, false);
+			Marshal.StructureToPtr(val_mute, mxcd.paDetails, false);
 			mmr = mixerSetControlDetails(hmixer, ref mxcd, MIXER_SETCONTROLDETAILSF_VALUE);
 			Marshal.FreeCoTaskMem(mxcd.paDetails);
 			if (mmr == MMSYSERR_NOERROR)
