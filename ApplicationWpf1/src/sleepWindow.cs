@@ -43,7 +43,7 @@ namespace ApplicationWpf1
         {
             timerHandle = CreateWaitableTimer(IntPtr.Zero, true, null);
             //負の値は今からの相対時間（100ナノ秒単位）。fResumeでスリープから起こす
-            long dueTime = -(long)seconds * 10000000;
+            long dueTime = -seconds * TimeSpan.TicksPerSecond;
             Boolean timerSet = SetWaitableTimer(timerHandle, ref dueTime, 0, IntPtr.Zero, IntPtr.Zero, true);
             _log.WriteLine("waitable timer set " + timerSet + " for " + seconds + " second");
 
