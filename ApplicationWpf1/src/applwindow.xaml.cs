@@ -65,10 +65,7 @@ namespace ApplicationWpf1
         private Boolean 連絡済み = false;
         StringBuilder Beepメロディ=new StringBuilder();
         StringBuilder syntheメロディ=new StringBuilder();  
-        private Rectangle rec;
         private DispatcherTimer timer2; 
-        private TimeSpan result;
-        private int displayRequiredTimingCount = 0;
         private String msg1;
         private DateTime t1;  
         private sleepWindow sleepWindow;
@@ -88,8 +85,6 @@ namespace ApplicationWpf1
         private Boolean checkthreadOn3 = false;
         private DispatcherTimer timer3;
         private Boolean keyined; 
-        private Boolean mouse_use = false;
-        private Boolean mousedowned = false;
         private Point startDrag;
         List<String> listPopString = new List<String>();
         private Boolean muteOff;
@@ -103,8 +98,6 @@ namespace ApplicationWpf1
         private int tickCount = 0;
         private DispatcherTimer popStartTimer;
         private int savedZindex;
-        private double savedWindowHeight;
-        private double savedWindowWidth;
         private IInputElement savedFocus;
         private int maxPopLength;
         private int dial;
